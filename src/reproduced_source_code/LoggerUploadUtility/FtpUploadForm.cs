@@ -4,7 +4,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.FtpClient;
+using FluentFTP;
 using System.Threading;
 using System.Windows.Forms;
 
