@@ -695,6 +695,8 @@ namespace MelleDor.LoggerUploadUtility
                                     _comstring = "";
                                     if (globalVars.AutoMode & (globalVars.TotalLogs > 0)) {
                                         if (MessageBox.Show("Melledor Logger ID:" + globalVars.LoggerID + " Found " + Environment.NewLine + "Download logs? ", "Logger Utility Message", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
+                                        } else {
+                                            this.InitiateDownload();
                                         }
                                     }
 
