@@ -155,7 +155,7 @@ namespace MelleDor.LoggerUploadUtility
             {
                 if ((MessageBox.Show("No Default Path for Files is defined" + Environment.NewLine + "Create a Path?", "Logger Utility Message", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK) && FolderBrowserDialog.ShowDialog() == DialogResult.OK)
                 {
-                    globalVars.DefaultPath = FolderBrowserDialog.SelectedPath + "\\";
+                    globalVars.DefaultPath = FolderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar;
 
 
                     Interaction.SaveSetting("GARDAREN_LoggerUtility", "Defaults", "Path", globalVars.DefaultPath);
@@ -414,7 +414,7 @@ namespace MelleDor.LoggerUploadUtility
             {
                 try
                 {
-                    NameSplit = App.InStrRev(dlgFileOpen.FileName, "\\", -1, Microsoft.VisualBasic.CompareMethod.Binary) + 1;
+                    NameSplit = App.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, Microsoft.VisualBasic.CompareMethod.Binary) + 1;
                     FileShortName = App.Mid(dlgFileOpen.FileName, NameSplit);
 
                     txtServerFilename.Text = FileShortName;
@@ -433,7 +433,7 @@ namespace MelleDor.LoggerUploadUtility
                     //'  All lines have been read and stored. 
                     //'  Capture the directory path to the log file and the log file name 
                     //'-------------------------------------------------------------------------
-                    NameSplit = App.InStrRev(dlgFileOpen.FileName, "\\", -1, Microsoft.VisualBasic.CompareMethod.Binary);
+                    NameSplit = App.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, Microsoft.VisualBasic.CompareMethod.Binary);
                     globalVars.DefaultPath = dlgFileOpen.FileName.Substring(0, NameSplit);
                     txtPathname.Text = globalVars.DefaultPath;
                     globalVars.ServerFileName = App.Mid(dlgFileOpen.FileName, NameSplit + 1);
@@ -1079,7 +1079,7 @@ namespace MelleDor.LoggerUploadUtility
 
             if ((this.FolderBrowserDialog.ShowDialog() == DialogResult.OK))
             {
-                globalVars.DefaultPath = this.FolderBrowserDialog.SelectedPath + "\\\\";
+                globalVars.DefaultPath = this.FolderBrowserDialog.SelectedPath + Path.DirectorySeparatorChar;
 
                 //Save in registry
                 Interaction.SaveSetting("GARDAREN_LoggerUtility", "Defaults", "Path", globalVars.DefaultPath);
