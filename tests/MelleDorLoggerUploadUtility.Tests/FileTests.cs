@@ -9,24 +9,13 @@ namespace MelleDor.LoggerUploadUtility.Tests
     {
         private static readonly string[] Lines = { "2612011000,18.5,40", "2612011010,19.0,41" };
 
-        /// <summary>Types the path into Mono's file dialog and presses its Open or Save button</summary>
-        private void AnswerFileDialog(string title, string path)
-        {
-            Answer(title, dialog =>
-            {
-                Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-                Click(dialog, title);
-            });
-        }
-
         private string OpenLogFile()
         {
             string subfolder = Path.Combine(Folder, "logs");
             Directory.CreateDirectory(subfolder);
             string file = Path.Combine(subfolder, "G0_2612011000_777_0_000.CSV");
             File.WriteAllLines(file, Lines);
-            AnswerFileDialog("Open", file);
-            Form.tbOpen.PerformClick();
+            OpenFile(file);
             return file;
         }
 

@@ -98,6 +98,23 @@ namespace MelleDor.LoggerUploadUtility.Tests
             Answer(text, dialog => Click(dialog, button));
         }
 
+        /// <summary>Types the path into Mono's file dialog and presses its Open or Save button</summary>
+        protected void AnswerFileDialog(string title, string path)
+        {
+            Answer(title, dialog =>
+            {
+                Find<ComboBox>(dialog, c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Click(dialog, title);
+            });
+        }
+
+        /// <summary>Opens the file through the toolbar's Open and its dialog</summary>
+        protected void OpenFile(string path)
+        {
+            AnswerFileDialog("Open", path);
+            Form.tbOpen.PerformClick();
+        }
+
         protected static void Click(Control parent, string text)
         {
             Find<Button>(parent, b => b.Text == text).PerformClick();
@@ -196,6 +213,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
             }
             Application.DoEvents();
             Directory.SetCurrentDirectory(_oldFolder);
+            Directory.Delete(Folder, true);
         }
     }
 }
