@@ -1018,6 +1018,7 @@ namespace MelleDor.LoggerUploadUtility
             {
                 this.btnDownLoadLogs.Text = "Abort Download";
                 globalVars.fileLines = 0;
+                globalVars.LogData = new string[20001];
                 globalVars.NoOfRetries = 2;
                 globalVars.RetryCount = 0;
 

@@ -78,6 +78,23 @@ namespace MelleDor.LoggerUploadUtility.Tests
         }
 
         [Fact]
+        public void DownloadAfterOpeningASmallerFileSavesEveryRecord()
+        {
+            StartWithLogger();
+            string opened = Path.Combine(Folder, "one.csv");
+            File.WriteAllLines(opened, new[] { Records[0] });
+            OpenFile(opened);
+            Answer("Discard logs?", "Yes");
+            Form.tbNew.PerformClick();
+            Scan();
+            Answer("Clear the logger?", "No");
+            Form.btnDownLoadLogs.PerformClick();
+            WaitFor(() => Form.txtStatus.Text == "Loading Complete. File Saved.");
+
+            Assert.Equal(Records.Length, DownloadedLines().Length);
+        }
+
+        [Fact]
         public void ClearThenUndoRestoresTheLogs()
         {
             StartWithLogger();

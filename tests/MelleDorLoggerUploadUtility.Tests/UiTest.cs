@@ -47,7 +47,6 @@ namespace MelleDor.LoggerUploadUtility.Tests
             globalVars.ISsaveable = false;
             globalVars.AutoMode = false;
             globalVars.fileLines = 0;
-            globalVars.LogData = new string[20001];
             globalVars.TotalLogs = 0;
             globalVars.LoadedLogQty = 0;
             _responder.Tick += Respond;
