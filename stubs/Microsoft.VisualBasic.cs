@@ -12,8 +12,7 @@ namespace Microsoft.VisualBasic
 {
     public enum CompareMethod
     {
-        Binary = 0,
-        Text = 1
+        Binary = 0
     }
 
     public enum MsgBoxStyle
@@ -107,8 +106,7 @@ namespace Microsoft.VisualBasic
                 return 0;
             if (Len(StringMatch) == 0)
                 return Start;
-            StringComparison comparison = Compare == CompareMethod.Text ? StringComparison.CurrentCultureIgnoreCase : StringComparison.Ordinal;
-            return StringCheck.LastIndexOf(StringMatch, Start - 1, comparison) + 1;
+            return StringCheck.LastIndexOf(StringMatch, Start - 1, StringComparison.Ordinal) + 1;
         }
 
         public static string LSet(string Source, int Length)

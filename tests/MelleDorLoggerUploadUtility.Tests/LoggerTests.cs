@@ -24,6 +24,15 @@ namespace MelleDor.LoggerUploadUtility.Tests
             WaitFor(() => Form.txtStatus.Text == "Scanning Complete.");
         }
 
+        /// <summary>Scans, downloads with the Download Logs button and keeps the logs on the logger</summary>
+        private void ScanAndDownload()
+        {
+            Scan();
+            Answer("Clear the logger?", "No");
+            Form.btnDownLoadLogs.PerformClick();
+            WaitFor(() => Form.txtStatus.Text == "Loading Complete. File Saved.");
+        }
+
         private string[] DownloadedLines()
         {
             string file = Directory.GetFiles(Folder, "G0_*_777_0_000.CSV").Single();
@@ -64,10 +73,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
         public void DownloadSavesEveryRecord()
         {
             StartWithLogger();
-            Scan();
-            Answer("Clear the logger?", "No");
-            Form.btnDownLoadLogs.PerformClick();
-            WaitFor(() => Form.txtStatus.Text == "Loading Complete. File Saved.");
+            ScanAndDownload();
 
             string[] lines = DownloadedLines();
             Assert.Equal(Records.Length, lines.Length);
@@ -86,10 +92,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
             OpenFile(opened);
             Answer("Discard logs?", "Yes");
             Form.tbNew.PerformClick();
-            Scan();
-            Answer("Clear the logger?", "No");
-            Form.btnDownLoadLogs.PerformClick();
-            WaitFor(() => Form.txtStatus.Text == "Loading Complete. File Saved.");
+            ScanAndDownload();
 
             Assert.Equal(Records.Length, DownloadedLines().Length);
         }

@@ -54,10 +54,10 @@ namespace MelleDor.LoggerUploadUtility.Tests
         }
 
         /// <summary>Saves the COM port and default path as the program does, then starts it and waits for "Ready"</summary>
-        protected void Start(int comNumber, string path = null)
+        protected void Start(int comNumber)
         {
             Interaction.SaveSetting(App, "Defaults", "Comport", Conversion.Str(comNumber));
-            Interaction.SaveSetting(App, "Defaults", "Path", path ?? Folder);
+            Interaction.SaveSetting(App, "Defaults", "Path", Folder);
             Form = new mainform();
             Form.Show();
             WaitFor(() => Form.txtStatus.Text == "Ready");
@@ -78,7 +78,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
             return logger;
         }
 
-        protected static string RepositoryFolder()
+        private static string RepositoryFolder()
         {
             string folder = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(folder, "stubs")))
