@@ -122,7 +122,9 @@ namespace System.IO.Ports
 
         protected override void Dispose(bool disposing)
         {
-            Close();
+            // Not from the finalizer: at shutdown Mono has suspended the reader, and joining it would hang
+            if (disposing)
+                Close();
             base.Dispose(disposing);
         }
     }
