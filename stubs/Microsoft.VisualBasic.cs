@@ -114,11 +114,5 @@ namespace Microsoft.VisualBasic
             string text = Source ?? "";
             return text.Length >= Length ? text.Substring(0, Length) : text.PadRight(Length);
         }
-
-        public static string RSet(string Source, int Length)
-        {
-            string text = Source ?? "";
-            return text.Length >= Length ? text.Substring(0, Length) : text.PadLeft(Length);
-        }
     }
 }

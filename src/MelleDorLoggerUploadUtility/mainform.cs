@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.IO.Ports;
+using System.Security.Cryptography;
+using System.Text;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
 using App = Microsoft.VisualBasic.Strings;
@@ -25,6 +27,8 @@ namespace MelleDor.LoggerUploadUtility
         string _lastOutString;
 
         string _comstring;
+        //Guards _comstring, which the port's receive thread appends to and the UI thread clears
+        private readonly object _comLock = new object();
 
         string _receivedText;
 
@@ -50,7 +54,7 @@ namespace MelleDor.LoggerUploadUtility
             _rxTextBoxWriter = new TextBoxWriter(this.txtRXdata);
 
             //Add any initialization after the InitializeComponent() call
-            this.Leave += this.mainform_Leave;
+            this.FormClosing += this.mainform_Leave;
         }
 
         private void SaveToolStripMenuItem_Click(System.Object sender, EventArgs e)
@@ -76,10 +80,11 @@ namespace MelleDor.LoggerUploadUtility
 
         }
 
-        private void mainform_Leave(object sender, EventArgs e)
+        private void mainform_Leave(object sender, FormClosingEventArgs e)
         {
             if (globalVars.ISsaveable && MessageBox.Show("Discard logs?", "Logger Utility Message", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
             {
+                e.Cancel = true;
                 return;
             }
             if ((this.ComPort.IsOpen))
@@ -124,6 +129,7 @@ namespace MelleDor.LoggerUploadUtility
                     //Doesn't return until the com form is unloaded
                     ComsForm ComForm = new ComsForm(this);
                     ComForm.ShowDialog(this);
+                    ComForm.Dispose();
                     if (globalVars.ComNumber > 0)
                     {
                         ComNumberString = Conversion.Str(globalVars.ComNumber);
@@ -183,6 +189,15 @@ namespace MelleDor.LoggerUploadUtility
             globalVars.Servername = Interaction.GetSetting("GARDAREN_LoggerUtility", "Server", "Name", "");
             globalVars.Username = Interaction.GetSetting("GARDAREN_LoggerUtility", "Server", "Username", "");
             globalVars.Password = Interaction.GetSetting("GARDAREN_LoggerUtility", "Server", "Password", "");
+            try
+            {
+                //The password is stored encrypted for the current user
+                globalVars.Password = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(globalVars.Password), null, DataProtectionScope.CurrentUser));
+            }
+            catch (Exception)
+            {
+                //A password saved before it was encrypted is read as it is
+            }
             globalVars.ServerFolder = Interaction.GetSetting("GARDAREN_LoggerUtility", "Server", "Subfolder", "");
         }
 
@@ -190,7 +205,7 @@ namespace MelleDor.LoggerUploadUtility
         {
             Interaction.SaveSetting("GARDAREN_LoggerUtility", "Server", "Name", globalVars.Servername);
             Interaction.SaveSetting("GARDAREN_LoggerUtility", "Server", "Username", globalVars.Username);
-            Interaction.SaveSetting("GARDAREN_LoggerUtility", "Server", "Password", globalVars.Password);
+            Interaction.SaveSetting("GARDAREN_LoggerUtility", "Server", "Password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(globalVars.Password), null, DataProtectionScope.CurrentUser)));
             Interaction.SaveSetting("GARDAREN_LoggerUtility", "Server", "Subfolder", globalVars.ServerFolder);
         }
 
@@ -225,7 +240,7 @@ namespace MelleDor.LoggerUploadUtility
             this.txtSerialNumber.Text = "";
 
             globalVars.fileLines = 0;
-            Array.Clear(globalVars.LogData, 0, globalVars.LogData.Length - 1);
+            Array.Clear(globalVars.LogData, 0, globalVars.LogData.Length);
 
             //Setup buttons
             this.txtStatus.Text = "Ready";
@@ -277,6 +292,7 @@ namespace MelleDor.LoggerUploadUtility
             //Doesn't return until this comForm is unloaded
             ComsForm comForm = new ComsForm(this);
             comForm.ShowDialog(this);
+            comForm.Dispose();
 
             if (globalVars.ComNumber > 0)
             {
@@ -330,6 +346,7 @@ namespace MelleDor.LoggerUploadUtility
             //Doesn't return until this com form is unloaded
             ComsForm comForm = new ComsForm(this);
             comForm.ShowDialog(this);
+            comForm.Dispose();
             if (globalVars.ComNumber > 0)
             {
                 ComNumberString = Convert.ToString((globalVars.ComNumber > 0));
@@ -346,7 +363,10 @@ namespace MelleDor.LoggerUploadUtility
 
         private void ComPort_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
-            _comstring += ComPort.ReadExisting();
+            lock (_comLock)
+            {
+                _comstring += ComPort.ReadExisting();
+            }
             globalVars.RXready = true; 
         }
 
@@ -369,8 +389,11 @@ namespace MelleDor.LoggerUploadUtility
             }
             this.OpenFile();
 
-            this.tbUpload.Enabled = true;
-            this.mnuLogsToServer.Enabled = true;
+            if (globalVars.ISsaveable)
+            {
+                this.tbUpload.Enabled = true;
+                this.mnuLogsToServer.Enabled = true;
+            }
 
         }
 
@@ -389,8 +412,11 @@ namespace MelleDor.LoggerUploadUtility
             }
             this.OpenFile();
 
+            if (globalVars.ISsaveable)
+            {
                 this.tbUpload.Enabled = true;
                 this.mnuLogsToServer.Enabled = true;
+            }
 
         }
 
@@ -533,6 +559,7 @@ namespace MelleDor.LoggerUploadUtility
             // Edit Server settings
             ServerForm serverForm = new ServerForm();
             serverForm.ShowDialog();
+            serverForm.Dispose();
             this.SaveServerSettings();
 
         }
@@ -550,6 +577,7 @@ namespace MelleDor.LoggerUploadUtility
         {
             ServerForm serverForm = new ServerForm();
             serverForm.ShowDialog();
+            serverForm.Dispose();
             this.SaveServerSettings();
         }
 
@@ -580,6 +608,7 @@ namespace MelleDor.LoggerUploadUtility
             uploadForm.StartPosition = FormStartPosition.CenterParent;
             uploadForm.ShowDialog(this);
             txtStatus.Text = uploadForm.UploadResult;
+            uploadForm.Dispose();
 
         }
 
@@ -692,7 +721,10 @@ namespace MelleDor.LoggerUploadUtility
                                     _rxTextBoxWriter.WriteLine(_comstring);
 
                                     UpdateBoxes = true;
-                                    _comstring = "";
+                                    lock (_comLock)
+                                    {
+                                        _comstring = "";
+                                    }
                                     if (globalVars.AutoMode & (globalVars.TotalLogs > 0)) {
                                         if (MessageBox.Show("Melledor Logger ID:" + globalVars.LoggerID + " Found " + Environment.NewLine + "Download logs? ", "Logger Utility Message", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No) {
                                         } else {
@@ -804,7 +836,10 @@ namespace MelleDor.LoggerUploadUtility
                     {
                         _rxTextBoxWriter.WriteLine(_comstring);
                         UpdateBoxes = true;
-                        _comstring = "";
+                        lock (_comLock)
+                        {
+                            _comstring = "";
+                        }
                         globalVars.AutoMode = true;
                         GetLoggerStatus();
                     }
@@ -930,9 +965,13 @@ namespace MelleDor.LoggerUploadUtility
             
             if ((Strings.Len(txtTransmitData.Text) > 2500))
             {
-                txtTransmitData.Text = Strings.RSet(txtTransmitData.Text, 2000);
+                //Keep the newest 2000 characters
+                txtTransmitData.Text = txtTransmitData.Text.Substring(Strings.Len(txtTransmitData.Text) - 2000);
             }
-            this._comstring = "";
+            lock (_comLock)
+            {
+                this._comstring = "";
+            }
             if ((this.ComPort.IsOpen))
                 this.ComPort.Write(outString);
 
@@ -1102,6 +1141,7 @@ namespace MelleDor.LoggerUploadUtility
             
             boxAbout aboutbox = new boxAbout();
             aboutbox.ShowDialog();
+            aboutbox.Dispose();
         }
 
         private void txtServername_TextChanged(object sender, EventArgs e)

@@ -57,6 +57,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
                 Click(dialog, "Cancel");
             });
             Form.tbEditFTP.PerformClick();
+            Assert.DoesNotContain("secret", Interaction.GetSetting(App, "Server", "Password", ""));
             Form.Close();
             globalVars.Servername = globalVars.Username = globalVars.Password = globalVars.ServerFolder = null;
 

@@ -199,6 +199,8 @@ namespace MelleDor.LoggerUploadUtility.Tests
         {
             if (Form != null)
             {
+                if (globalVars.ISsaveable)
+                    Answer("Discard logs?", "Yes");
                 Form.Close();
                 Form.Dispose();
             }
