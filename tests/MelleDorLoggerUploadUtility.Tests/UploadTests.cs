@@ -28,7 +28,7 @@ namespace MelleDor.LoggerUploadUtility.Tests
             Interaction.SaveSetting(App, "Server", "Subfolder", "upload");
             Answer("Unable to open Port", "OK");
             Start(4);
-            _local = Path.Combine(Folder, _name);
+            _local = Path.Combine(Directory.CreateDirectory(Path.Combine(Folder, "logs")).FullName, _name);
             File.WriteAllText(_local, "2612011000,18.5,40\n2612011010,19.0,41\n2612011020,19.5,42\n");
             OpenFile(_local);
         }
@@ -126,6 +126,20 @@ namespace MelleDor.LoggerUploadUtility.Tests
             AnswerFileExists(null);
             Form.tbUpload.PerformClick();
             Assert.Equal(longer, ServerFile());
+
+            // An error before the prompt (the log folder gone), then Retry: it still asks, and Skip leaves it
+            PutServerFile("unrelated\n");
+            Directory.Delete(Path.GetDirectoryName(_local), true);
+            Answer("Cannot Open file for writing to disk", "OK");
+            Answer("An error occurred during the upload", dialog =>
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(_local));
+                File.WriteAllText(_local, local);
+                Click(dialog, "Retry");
+            });
+            AnswerFileExists("Skip");
+            Form.tbUpload.PerformClick();
+            Assert.Equal("unrelated\n", ServerFile());
             AssertAnswered();
         }
 

@@ -130,7 +130,8 @@ namespace MelleDor.LoggerUploadUtility
             DestinationFileDate.Text = String.Format("{0}", _fileExistsInput.DestinationFileDate);
 
             ToggleRadioButtonAllowedActions(_fileExistsInput.AllowedActions);
-            ToggleRadioButtonActions(_fileExistsInput.DefaultAction);
+            if (_fileExistsInput.AllowedActions.Contains(_fileExistsInput.DefaultAction))
+                ToggleRadioButtonActions(_fileExistsInput.DefaultAction);
         }
 
         #endregion

@@ -43,6 +43,9 @@ namespace MelleDor.LoggerUploadUtility
         private DialogResult _firstFileExistsDialogResult;
         private FileExistsPrompt.FileExistsOutcome _firstFileExistsOutcome;
 
+        // Set once the destination file is opened for writing: only then does a retry resume it
+        private bool _uploadStarted;
+
         // FTP upload transient event data handling -----------------------------
 
         public const int TransientErrorRetryAttempts = 3;
@@ -95,7 +98,6 @@ namespace MelleDor.LoggerUploadUtility
             if (PromptUserYesNo("Are you sure you want to cancel?") == DialogResult.Yes)
             {
                 ftpUploadBackgroundWorker.CancelAsync();
-                UploadResult = "Upload cancelled";
             }
         }
 
@@ -114,7 +116,7 @@ namespace MelleDor.LoggerUploadUtility
         {
             if (InvokeRequired)
             {
-                return (DialogResult)Invoke((Func<DialogResult>)(() => PromptUser(message)));
+                return (DialogResult)Invoke((Func<DialogResult>)(() => PromptUserYesNo(message)));
             }
 
             return MessageBox.Show(
@@ -259,6 +261,7 @@ namespace MelleDor.LoggerUploadUtility
                         novaFileExistsPrompt.StartPosition = FormStartPosition.CenterParent;
 
                         _firstFileExistsDialogResult = ShowDialogThreadSafe(novaFileExistsPrompt);
+                        Invoke((MethodInvoker)novaFileExistsPrompt.Dispose);
 
                         if (_firstFileExistsDialogResult == DialogResult.Cancel)
                         {
@@ -330,6 +333,7 @@ namespace MelleDor.LoggerUploadUtility
                     {
                         destinationFileStream = ftpClient.OpenWrite(destinationPath);
                     }
+                    _uploadStarted = true;
 
                     using (destinationFileStream)
                     {
@@ -424,6 +428,10 @@ namespace MelleDor.LoggerUploadUtility
                             UploadResult = "Upload success";
                         }
                     }
+                    else
+                    {
+                        UploadResult = "Upload cancelled";
+                    }
 
                     // Return or break.
                     break;
@@ -489,7 +497,7 @@ namespace MelleDor.LoggerUploadUtility
 
         private void TransientOperationAsync(int currentretry)
         {
-            if (currentretry > 0)
+            if (currentretry > 0 && _uploadStarted)
             {
                 UploadFileWithResume(true);
             }
