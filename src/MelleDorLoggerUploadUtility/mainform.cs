@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using App = Microsoft.VisualBasic.Strings;
 
 namespace MelleDor.LoggerUploadUtility
 {
@@ -54,7 +53,7 @@ namespace MelleDor.LoggerUploadUtility
             _rxTextBoxWriter = new TextBoxWriter(this.txtRXdata);
 
             //Add any initialization after the InitializeComponent() call
-            this.FormClosing += this.mainform_Leave;
+            this.FormClosing += this.mainform_FormClosing;
         }
 
         private void SaveToolStripMenuItem_Click(System.Object sender, EventArgs e)
@@ -80,7 +79,7 @@ namespace MelleDor.LoggerUploadUtility
 
         }
 
-        private void mainform_Leave(object sender, FormClosingEventArgs e)
+        private void mainform_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (globalVars.ISsaveable && MessageBox.Show("Discard logs?", "Logger Utility Message", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
             {
@@ -94,7 +93,6 @@ namespace MelleDor.LoggerUploadUtility
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            bool IsDesignMode = this.DesignMode;     // True if designing form
 
         }
 
@@ -440,8 +438,8 @@ namespace MelleDor.LoggerUploadUtility
             {
                 try
                 {
-                    NameSplit = App.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, Microsoft.VisualBasic.CompareMethod.Binary) + 1;
-                    FileShortName = App.Mid(dlgFileOpen.FileName, NameSplit);
+                    NameSplit = Strings.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary) + 1;
+                    FileShortName = Strings.Mid(dlgFileOpen.FileName, NameSplit);
 
                     txtServerFilename.Text = FileShortName;
                     List<string> buffer = new List<string>();
@@ -459,16 +457,16 @@ namespace MelleDor.LoggerUploadUtility
                     //'  All lines have been read and stored. 
                     //'  Capture the directory path to the log file and the log file name 
                     //'-------------------------------------------------------------------------
-                    NameSplit = App.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, Microsoft.VisualBasic.CompareMethod.Binary);
+                    NameSplit = Strings.InStrRev(dlgFileOpen.FileName, Path.DirectorySeparatorChar.ToString(), -1, CompareMethod.Binary);
                     globalVars.DefaultPath = dlgFileOpen.FileName.Substring(0, NameSplit);
                     txtPathname.Text = globalVars.DefaultPath;
-                    globalVars.ServerFileName = App.Mid(dlgFileOpen.FileName, NameSplit + 1);
+                    globalVars.ServerFileName = Strings.Mid(dlgFileOpen.FileName, NameSplit + 1);
 
                     EntryCounter = 1;
                 }
                 catch (Exception ex)
                 {
-                    Interaction.MsgBox("Cannot read file from disk: " + Environment.NewLine + ex.Message, ((MsgBoxStyle)(MsgBoxStyle.Critical | MsgBoxStyle.OkOnly)), "Logger Utility Message");
+                    Interaction.MsgBox("Cannot read file from disk: " + Environment.NewLine + ex.Message, MsgBoxStyle.Critical | MsgBoxStyle.OkOnly, "Logger Utility Message");
                 }
                 finally
                 {
@@ -529,12 +527,12 @@ namespace MelleDor.LoggerUploadUtility
 
                 if (Counter == 0)
                 {
-                    Interaction.MsgBox("Cannot Open file for writing to disk: " + Environment.NewLine + ex.Message, ((MsgBoxStyle)(MsgBoxStyle.Critical | MsgBoxStyle.OkOnly)), "Logger Utility Message");
+                    Interaction.MsgBox("Cannot Open file for writing to disk: " + Environment.NewLine + ex.Message, MsgBoxStyle.Critical | MsgBoxStyle.OkOnly, "Logger Utility Message");
 
                 }
                 else
                 {
-                    Interaction.MsgBox("Cannot Write file contents to disk: " + Environment.NewLine + ex.Message, ((MsgBoxStyle)(MsgBoxStyle.Critical | MsgBoxStyle.OkOnly)), "Logger Utility Message");
+                    Interaction.MsgBox("Cannot Write file contents to disk: " + Environment.NewLine + ex.Message, MsgBoxStyle.Critical | MsgBoxStyle.OkOnly, "Logger Utility Message");
 
                 }
 
@@ -632,8 +630,8 @@ namespace MelleDor.LoggerUploadUtility
         private void ProcessComs()
         {
             string ReceivedCommand = null;
-            string Temp_Renamed = null;
-            string Comstr_local = null;
+            string Temp = null;
+            string timeNow = null;
 
             if (Strings.Len(_comstring) > 0)
             {
@@ -660,12 +658,12 @@ namespace MelleDor.LoggerUploadUtility
                                     globalVars.ComsJob = REQUEST_TIME;
                                     break;
                                 case "@TIME":
-                                    Temp_Renamed = Strings.Mid(_comstring, 7, 10);
-                                    this.txtTimeDate.Text = Strings.Mid(Temp_Renamed, 7, 2) + ":" + Strings.Mid(Temp_Renamed, 9, 2) + "-" + Strings.Mid(Temp_Renamed, 5, 2) + "/" + Strings.Mid(Temp_Renamed, 3, 2) + "/20" + Strings.Mid(Temp_Renamed, 1, 2);
+                                    Temp = Strings.Mid(_comstring, 7, 10);
+                                    this.txtTimeDate.Text = Strings.Mid(Temp, 7, 2) + ":" + Strings.Mid(Temp, 9, 2) + "-" + Strings.Mid(Temp, 5, 2) + "/" + Strings.Mid(Temp, 3, 2) + "/20" + Strings.Mid(Temp, 1, 2);
 
-                                    Comstr_local = System.DateTime.Now.ToString("yyMMddHHmm");
+                                    timeNow = System.DateTime.Now.ToString("yyMMddHHmm");
                                     //time is different then indicate
-                                    if ((Comstr_local != Temp_Renamed))
+                                    if ((timeNow != Temp))
                                     {
                                         txtTimeDate.ForeColor = System.Drawing.Color.Red;
                                         this.btnSyncTime.Enabled = true;
@@ -753,8 +751,8 @@ namespace MelleDor.LoggerUploadUtility
 
 
                                         //Save the file
-                                        Comstr_local = System.DateTime.Now.ToString("yyMMddHHmm");
-                                        globalVars.ServerFileName = "G0_" + Comstr_local + "_" + globalVars.LoggerID + "_0_000.CSV";
+                                        timeNow = System.DateTime.Now.ToString("yyMMddHHmm");
+                                        globalVars.ServerFileName = "G0_" + timeNow + "_" + globalVars.LoggerID + "_0_000.CSV";
                                         this.txtServerFilename.Text = globalVars.ServerFileName;
                                         this.btnDownLoadLogs.Text = "Download Logs";
 
@@ -792,11 +790,11 @@ namespace MelleDor.LoggerUploadUtility
 
                                         globalVars.NoOfRetries = 2;
                                         globalVars.RetryCount = 0;
-                                        Temp_Renamed = globalVars.fileLines.ToString("G").Trim();
-                                        this.txtStatus.Text = string.Format("Loading log {0} of {1}", Temp_Renamed, globalVars.TotalLogs.ToString("G").Trim());
+                                        Temp = globalVars.fileLines.ToString("G").Trim();
+                                        this.txtStatus.Text = string.Format("Loading log {0} of {1}", Temp, globalVars.TotalLogs.ToString("G").Trim());
                                         if (globalVars.ComsJob == LOAD_LOGS)
                                         {
-                                            TransmitTX(string.Format("*EVENT,{0}#", Temp_Renamed));
+                                            TransmitTX(string.Format("*EVENT,{0}#", Temp));
                                         }
                                         else
                                         {
@@ -860,20 +858,20 @@ namespace MelleDor.LoggerUploadUtility
             //Extract just the command from the received string
             //Starting @ to ,
 
-            int Temp_Renamed = 0;
-            int Temp2_Renamed = 0;
+            int commaPos = 0;
+            int charPos = 0;
             string tempStr = null;
             string functionReturnValue = string.Empty;
-            Temp_Renamed = Strings.InStr(ComsData, ",");
+            commaPos = Strings.InStr(ComsData, ",");
             tempStr = string.Empty;
 
-            if ((Temp_Renamed > 0))
+            if ((commaPos > 0))
             {
                 //Walk back from the comma until the @ is found
-                for (Temp2_Renamed = Temp_Renamed; Temp2_Renamed >= 1; Temp2_Renamed--)
+                for (charPos = commaPos; charPos >= 1; charPos--)
                 {
-                    tempStr = Strings.Mid(ComsData, Temp2_Renamed, 1) + tempStr;
-                    if (Strings.Mid(ComsData, Temp2_Renamed, 1) == "@")
+                    tempStr = Strings.Mid(ComsData, charPos, 1) + tempStr;
+                    if (Strings.Mid(ComsData, charPos, 1) == "@")
                     {
                         functionReturnValue = Strings.LSet(tempStr, Strings.Len(tempStr) - 1);
                         break;
@@ -1107,9 +1105,7 @@ namespace MelleDor.LoggerUploadUtility
 
         private void mnuUndoClear_Click(System.Object sender, EventArgs e)
         {
-            object value = null;
-            value = Convert.ToString(globalVars.LoadedLogQty).Trim();
-            TransmitTX("*RESTORE," + value + "#");
+            TransmitTX("*RESTORE," + Convert.ToString(globalVars.LoadedLogQty).Trim() + "#");
         }
 
 
@@ -1144,7 +1140,7 @@ namespace MelleDor.LoggerUploadUtility
             aboutbox.Dispose();
         }
 
-        private void txtServername_TextChanged(object sender, EventArgs e)
+        private void txtServerFilename_TextChanged(object sender, EventArgs e)
         {
 
         }
@@ -1598,7 +1594,7 @@ namespace MelleDor.LoggerUploadUtility
             txtServerFilename.ReadOnly = true;
             txtServerFilename.Size = new System.Drawing.Size(270, 20);
             txtServerFilename.TabIndex = 17;
-            txtServerFilename.TextChanged += new System.EventHandler(txtServername_TextChanged);
+            txtServerFilename.TextChanged += new System.EventHandler(txtServerFilename_TextChanged);
             //
             //txtComport
             //
