@@ -28,7 +28,7 @@ namespace MelleDor.LoggerUploadUtility
 
         #endregion
 
-        private Button btnUpload;
+        private Button btnCancel;
         private System.ComponentModel.BackgroundWorker ftpUploadBackgroundWorker;
         private ProgressBar UploadProgressBar;
         private Label StatusLabel;
@@ -148,10 +148,6 @@ namespace MelleDor.LoggerUploadUtility
             {
                 using (FtpClient ftpClient = new FtpClient())
                 {
-                    string sourcePath = _sourceFilePath;
-
-                    string destinationPath = string.Format("{0}/{1}", _destinationPath, Path.GetFileName(sourcePath));
-
                     ftpClient.Host = _ftpHost;
                     ftpClient.Credentials = new NetworkCredential(_ftpUsername, _ftpPassword);
 
@@ -255,13 +251,13 @@ namespace MelleDor.LoggerUploadUtility
                             prompt.DefaultAction = FileExistsPrompt.Action.Overwrite;
                         }
 
-                        FileExistsPrompt novaFileExistsPrompt =
+                        FileExistsPrompt fileExistsPrompt =
                             new FileExistsPrompt(prompt);
 
-                        novaFileExistsPrompt.StartPosition = FormStartPosition.CenterParent;
+                        fileExistsPrompt.StartPosition = FormStartPosition.CenterParent;
 
-                        _firstFileExistsDialogResult = ShowDialogThreadSafe(novaFileExistsPrompt);
-                        Invoke((MethodInvoker)novaFileExistsPrompt.Dispose);
+                        _firstFileExistsDialogResult = ShowDialogThreadSafe(fileExistsPrompt);
+                        Invoke((MethodInvoker)fileExistsPrompt.Dispose);
 
                         if (_firstFileExistsDialogResult == DialogResult.Cancel)
                         {
@@ -269,7 +265,7 @@ namespace MelleDor.LoggerUploadUtility
                             return;
                         }
 
-                        _firstFileExistsOutcome = novaFileExistsPrompt.FileExistsOutcomeResult;
+                        _firstFileExistsOutcome = fileExistsPrompt.FileExistsOutcomeResult;
                     }
                 }
                 // ------------------------------------------------------------- end
@@ -376,12 +372,12 @@ namespace MelleDor.LoggerUploadUtility
 
         #region Threading
 
-        private void backgroundWorker1_DoWork(Object sender, System.ComponentModel.DoWorkEventArgs e)
+        private void ftpUploadBackgroundWorker_DoWork(Object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            UploadFileWithResumeBasicRetryAsync();
+            UploadFileWithResumeBasicRetry();
         }
 
-        private void backgroundWorker1_ProgressChanged(Object sender, System.ComponentModel.ProgressChangedEventArgs e)
+        private void ftpUploadBackgroundWorker_ProgressChanged(Object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
             if (e.ProgressPercentage > 0)
             {
@@ -395,7 +391,7 @@ namespace MelleDor.LoggerUploadUtility
             }
         }
 
-        private void backgroundWorker1_RunWorkerCompleted(Object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        private void ftpUploadBackgroundWorker_RunWorkerCompleted(Object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
             Close();
         }
@@ -405,7 +401,7 @@ namespace MelleDor.LoggerUploadUtility
         // --------------------------------------------------------------
         #region Event handlers
 
-        public void UploadFileWithResumeBasicRetryAsync()
+        public void UploadFileWithResumeBasicRetry()
         {
             int currentretry = 0;
 
@@ -413,7 +409,7 @@ namespace MelleDor.LoggerUploadUtility
             {
                 try
                 {
-                    TransientOperationAsync(currentretry);
+                    TransientOperation(currentretry);
 
                     if (ftpUploadBackgroundWorker.CancellationPending == false)
                     {
@@ -495,7 +491,7 @@ namespace MelleDor.LoggerUploadUtility
             }
         }
 
-        private void TransientOperationAsync(int currentretry)
+        private void TransientOperation(int currentretry)
         {
             if (currentretry > 0 && _uploadStarted)
             {
@@ -526,29 +522,29 @@ namespace MelleDor.LoggerUploadUtility
 
         private void InitializeComponent()
         {
-            btnUpload = new Button();
+            btnCancel = new Button();
             ftpUploadBackgroundWorker = new System.ComponentModel.BackgroundWorker();
             UploadProgressBar = new ProgressBar();
             StatusLabel = new Label();
             SuspendLayout();
             // 
-            // btnUpload
+            // btnCancel
             // 
-            btnUpload.Location = new System.Drawing.Point(321, 92);
-            btnUpload.Name = "btnUpload";
-            btnUpload.Size = new System.Drawing.Size(99, 23);
-            btnUpload.TabIndex = 0;
-            btnUpload.Text = "Cancel";
-            btnUpload.UseVisualStyleBackColor = true;
-            btnUpload.Click += btnCancel_Click;
+            btnCancel.Location = new System.Drawing.Point(321, 92);
+            btnCancel.Name = "btnCancel";
+            btnCancel.Size = new System.Drawing.Size(99, 23);
+            btnCancel.TabIndex = 0;
+            btnCancel.Text = "Cancel";
+            btnCancel.UseVisualStyleBackColor = true;
+            btnCancel.Click += btnCancel_Click;
             // 
-            // backgroundWorker1
+            // ftpUploadBackgroundWorker
             // 
             ftpUploadBackgroundWorker.WorkerReportsProgress = true;
             ftpUploadBackgroundWorker.WorkerSupportsCancellation = true;
-            ftpUploadBackgroundWorker.DoWork += backgroundWorker1_DoWork;
-            ftpUploadBackgroundWorker.ProgressChanged += backgroundWorker1_ProgressChanged;
-            ftpUploadBackgroundWorker.RunWorkerCompleted += backgroundWorker1_RunWorkerCompleted;
+            ftpUploadBackgroundWorker.DoWork += ftpUploadBackgroundWorker_DoWork;
+            ftpUploadBackgroundWorker.ProgressChanged += ftpUploadBackgroundWorker_ProgressChanged;
+            ftpUploadBackgroundWorker.RunWorkerCompleted += ftpUploadBackgroundWorker_RunWorkerCompleted;
             // 
             // UploadProgressBar
             // 
@@ -574,7 +570,7 @@ namespace MelleDor.LoggerUploadUtility
             ControlBox = false;
             Controls.Add(StatusLabel);
             Controls.Add(UploadProgressBar);
-            Controls.Add(btnUpload);
+            Controls.Add(btnCancel);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             Name = "FtpUploadForm";
             Text = "File Upload";
